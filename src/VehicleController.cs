@@ -39,14 +39,14 @@ public class VehicleController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Hands control from the excavators to the dumper; the dumper must be non-kinematic before
-	/// CarController drives it.
+	/// Hands control from the chosen excavator to the dumper; the dumper must be non-kinematic
+	/// before CarController drives it.
 	/// </summary>
 	public void ChangeCar()
 	{
 		for (int i =0; i< exc.Length; i++) 
 		{
-			if(i != PlayerPrefs.GetInt("choice"))
+			if(i == PlayerPrefs.GetInt("choice"))
 			{
 				exc[i].GetComponent<CarController>().enabled = false;
 				exc[i].GetComponent<Rotation>().enabled = false;

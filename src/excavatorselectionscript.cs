@@ -42,18 +42,17 @@ public class excavatorselectionscript : MonoBehaviour {
 			Application.LoadLevel(Application.loadedLevel - 1);
 			
 		}
-		// Needs materials to hold at least 45 entries. isChanged is only flipped from true, so
-		// mat2 keeps being chosen while it stays false.
+		// Needs materials to hold at least 45 entries; each press swaps mat1 and mat2.
 		if(Input.GetKeyDown ("return") ){
 			if ( isChanged )
 			{
 				materials[ 44 ] = mat1;
-				isChanged = !isChanged;
 			}
 			else
 			{
 				materials[44] = mat2;
 			}
+			isChanged = !isChanged;
 		}
 		// "choice" is written as 1 every frame whatever exnumber is.
 		PlayerPrefs.SetInt("choice",1);
