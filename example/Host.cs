@@ -185,7 +185,8 @@ public static class Host {
 		dumper.rigidbody.isKinematic = true;
 		dumper.AddComponent<Detection2>();
 		vc.excavator2 = Vehicle("excavator2", -10);
-		vc.exc = PlayerPrefs.GetInt("choice") == 1 ? new[] { vc.excavator2, player } : new[] { player, vc.excavator2 };
+		vc.exc = new[] { vc.excavator2, vc.excavator2, vc.excavator2 };
+		vc.exc[PlayerPrefs.GetInt("choice")] = player;
 
 		em.hcamera = cam.camera;
 		em.dumperArrow = Obj("dumperArrow", null, false);

@@ -54,8 +54,8 @@ public class excavatorselectionscript : MonoBehaviour {
 			}
 			isChanged = !isChanged;
 		}
-		// "choice" is written as 1 every frame whatever exnumber is.
-		PlayerPrefs.SetInt("choice",1);
+		// "choice" follows the vehicle shown; the levels keep exc[choice].
+		PlayerPrefs.SetInt("choice",exnumber);
 		Debug.Log("update");
 		// exnumber is kept in 1..2 by the left and right buttons; 1 is the free vehicle, 2 costs
 		// 5000.

@@ -79,8 +79,10 @@ public class JobTests {
 		Play("click left", "click left");
 		Assert.Equal("5000$", O("price").GetComponent<TextMesh>().text);
 		Assert.True(Shown("red") && Shown("buy") && !Shown("yellow") && excavatorselectionscript.selection);
+		Assert.Equal(2, PlayerPrefs.GetInt("choice"));
 		Play("click right");
 		Assert.True(Shown("yellow") && !Shown("red") && !excavatorselectionscript.selection);
+		Assert.Equal(1, PlayerPrefs.GetInt("choice"));
 		Play("click right", "click left");
 		Assert.True(Shown("red"));
 	}
