@@ -155,7 +155,7 @@ public static class Host {
 		tc.kidboy = Obj("kidboy");
 		tc.soundaccident = Obj("soundaccident", null, false);
 		tc.soundaccident.AddComponent<AudioSource>();
-		tc.soundaccident.AddComponent<s>();
+		tc.soundaccident.AddComponent<playsound>();
 		tc.dish = Obj("dish");
 		tc.dish.AddComponent<Animation>();
 		tc.staticMan = Obj("staticMan");
@@ -213,7 +213,7 @@ public static class Host {
 		log.AddComponent<Rigidbody>();
 		log.AddComponent<woodcol>();
 		At(Obj("enemy"), 30, 0).AddComponent<enem>().Target = At(Obj("target"), 33, 0).transform;
-		var water = Button("water").AddComponent<asdasdasd>();
+		var water = Button("water").AddComponent<showwaterfall>();
 		water.water = water.gameObject;
 		water.waterfall = Obj("waterfall", null, false);
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class s : MonoBehaviour {
+public class playsound : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {

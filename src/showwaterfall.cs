@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class asdasdasd : MonoBehaviour {
+public class showwaterfall : MonoBehaviour {
 	
 	public GameObject water,waterfall;
 	// Use this for initialization
