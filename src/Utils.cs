@@ -13,10 +13,8 @@ public class Utils  {
 	/// </summary>
 	public static float percX(float valX)
 	{
-		float ans;
 		float pVal =  valX/800*100;
-		ans = pVal/100 * Screen.width;
-		return ans;
+		return pVal/100 * Screen.width;
 	}
 	
 	/// <summary>
@@ -24,10 +22,8 @@ public class Utils  {
 	/// </summary>
 	public static float percY(float valY)
 	{
-		float ans;
 		float pVal=  valY/480*100;
-		ans = pVal/100 * Screen.height;
-		return ans;
+		return pVal/100 * Screen.height;
 	}
 	
 	/// <summary>
@@ -35,10 +31,8 @@ public class Utils  {
 	/// </summary>
 	public static float getX(float valX)
 	{
-		float ans;
 		float pVal = valX/800*100;
-		ans = pVal/100*Screen.width;
-		return ans;
+		return pVal/100*Screen.width;
 		
 	}
 	/// <summary>
@@ -46,10 +40,8 @@ public class Utils  {
 	/// </summary>
 	public static float getY(float valY)
 	{
-		float ans;
 		float pVal = valY/480*100;
-		ans = pVal/100*Screen.height;
-		return ans;
+		return pVal/100*Screen.height;
 		
 	}
 	

@@ -25,10 +25,6 @@ public class VehicleController : MonoBehaviour {
 			{
 				exc[i].SetActive(false);
 			}
-			else
-			{
-				
-			}
 		}
 	}
 	

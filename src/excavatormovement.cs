@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Timers;
 
 public class excavatormovement : MonoBehaviour {
 	public GameObject dumperArrow;
@@ -55,7 +54,7 @@ public class excavatormovement : MonoBehaviour {
 		{
 			excavatorinsand.SetActive(true);
 			yamount += 0.005f;		
-			if(yamount > (float).69)
+			if(yamount > 0.69f)
 			{
 
 				// Sand in the dumper grows only from the second pick on, once per pick since

@@ -62,7 +62,6 @@ public class excavatorselectionscript : MonoBehaviour {
 		if(exnumber == 1)
 		{
 			buy.SetActive(false);
-			buy.SetActive(false);
 			yellow.SetActive(true);
 			yelowbusbar.SetActive(true);
 			whitebusbar.SetActive(false);
@@ -123,7 +122,7 @@ public class excavatorselectionscript : MonoBehaviour {
 			{
 				// Buys only once: redtruckstatus 1 marks it owned and hides the buy button on
 				// later frames.
-				if(exnumber > 1 && exnumber == 2 && PlayerPrefs.GetInt("redtruckstatus") == 0)
+				if(exnumber == 2 && PlayerPrefs.GetInt("redtruckstatus") == 0)
 				{
 					if(PlayerPrefs.GetInt("Cash") >= 5000)
 					{

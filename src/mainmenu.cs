@@ -74,7 +74,6 @@ public class mainmenu : MonoBehaviour {
 				fb.SetActive(true);
 				play.SetActive(true);
 				moreapps.SetActive(true);
-				dialogexit.SetActive(false);
 			}
 		}
 		
