@@ -23,10 +23,10 @@ public class woodcol : MonoBehaviour {
 		// Any touch with "ground" fails the level after half a second.
 		if( col.collider.tag == "ground" )
 		{
-			StartCoroutine("anim");
+			StartCoroutine("levelFailed");
 		}
 	}
-	IEnumerator anim()
+	IEnumerator levelFailed()
 	{
 		yield return new WaitForSeconds(0.5f);
 		// Set after the wait, since WaitForSeconds would not finish at timeScale 0.
